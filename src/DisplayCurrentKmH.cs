@@ -25,7 +25,7 @@ public class DisplayCurrentKmH : MonoBehaviour {
 		drivetrain = CarObject.GetComponent<Drivetrain>();
 		if(MphOrKmh == Unit.Kmh)
 		{
-			factor = 4.6f;
+			factor = 3.6f;
 		} else {
 			factor = 2.237f;
 		}

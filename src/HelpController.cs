@@ -196,10 +196,8 @@ public class HelpController : MonoBehaviour {
 		
 		if(count == -1)
 		{
-			// The quick help image is never hidden here, so it stays visible after leaving step
-			// -1.
 			BaseHelp[3].enabled = true; //QUICKHELP TEXTE
-		}
+		}else{BaseHelp[3].enabled = false;}
 		
 		if(count == 0){
 			BaseHelp[0].enabled = true;

@@ -614,9 +614,10 @@ public class LevelController : MonoBehaviour
 				else
 				{
 					HideSuccessDialog(false);
-					// This coroutine is started on every frame while the success dialog is shown,
-					// so the star animations are restarted again and again.
-					StartCoroutine(RankStarAnim());
+					// saveStatistic is still false on the first frame the dialog shows, so the star
+					// animations start once.
+					if(!saveStatistic)
+						StartCoroutine(RankStarAnim());
 					
 					saveStatistic = true;
 					

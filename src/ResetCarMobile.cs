@@ -37,7 +37,7 @@ public class ResetCarMobile : MonoBehaviour {
 				quitToMainMenu.texture.HitTest(touch.position)
 				) {
 			
-				Application.LoadLevel("0_MainMenu");
+				Application.LoadLevel("MainMenu");
 			}
 		}
 	}
