@@ -34,8 +34,10 @@ public static class Host
 	public static void Do(string line)
 	{
 		string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
-		GameObject target = w.Length > 1 ? GameObject.Find(w[1]) : null;
-		if (w.Length > 1 && target == null && w[0] != "key" && w[0] != "wait")
+		float x;
+		bool at = w.Length == 3 && w[0] == "tap" && float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x);
+		GameObject target = w.Length > 1 && !at ? GameObject.Find(w[1]) : null;
+		if (w.Length > 1 && target == null && !at && w[0] != "key" && w[0] != "wait")
 		{
 			Console.WriteLine("no active object named " + w[1]);
 			return;
@@ -43,13 +45,13 @@ public static class Host
 		switch (w[0])
 		{
 			case "tap":
-				if (target.guiTexture == null) { Console.WriteLine(w[1] + " is no GUI texture"); return; }
-				Vector2 at = target.guiTexture.screenRect.center;
-				Engine.SetMouse(at, true, false);
-				Engine.AddTouch(at, TouchPhase.Began);
+				if (!at && target.guiTexture == null) { Console.WriteLine(w[1] + " is no GUI texture"); return; }
+				Vector2 point = at ? new Vector2(Number(w[1]), Number(w[2])) : target.guiTexture.screenRect.center;
+				Engine.SetMouse(point, true, false);
+				Engine.AddTouch(point, TouchPhase.Began);
 				Engine.Frame();
-				Engine.SetMouse(at, false, true);
-				Engine.AddTouch(at, TouchPhase.Ended);
+				Engine.SetMouse(point, false, true);
+				Engine.AddTouch(point, TouchPhase.Ended);
 				Engine.Frame();
 				break;
 			case "key":
@@ -82,7 +84,7 @@ public static class Host
 				Show();
 				break;
 			default:
-				Console.WriteLine("commands: tap NAME, key NAME, wait SECONDS, enter NAME, exit NAME, hit NAME, move NAME X Y Z, set NAME COMPONENT.MEMBER VALUE, break NAME, show");
+				Console.WriteLine("commands: tap NAME, tap X Y, key NAME, wait SECONDS, enter NAME, exit NAME, hit NAME, move NAME X Y Z, set NAME COMPONENT.MEMBER VALUE, break NAME, show");
 				break;
 		}
 	}

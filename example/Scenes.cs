@@ -100,7 +100,7 @@ public static class Scenes
 			object value = f.GetValue(target);
 			if (f.FieldType == typeof(GUITexture) && value == null) f.SetValue(target, Tex(name));
 			else if (f.FieldType == typeof(GUIText) && value == null) f.SetValue(target, Text(name));
-			else if (value != null && f.FieldType.IsSerializable && f.FieldType.IsClass && !f.FieldType.IsArray && f.FieldType != typeof(string)) Fill(value, name);
+			else if (value != null && f.FieldType.IsDefined(typeof(SerializableAttribute), false) && f.FieldType.IsClass && !f.FieldType.IsArray && f.FieldType != typeof(string)) Fill(value, name);
 		}
 	}
 
