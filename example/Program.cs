@@ -31,7 +31,15 @@ public static class Host
 		Engine.Frame();
 	}
 
+	/// <summary>Runs one command; a scene it loaded gets its first frame, as at the start.</summary>
 	public static void Do(string line)
+	{
+		int printed = Engine.Printed.Count;
+		Run(line);
+		if (Engine.Printed.FindLastIndex(l => l.StartsWith("[scene] ")) >= printed) Engine.Frame();
+	}
+
+	static void Run(string line)
 	{
 		string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		float x;
