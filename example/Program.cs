@@ -11,13 +11,28 @@ public static class Host
 {
 	public static int Main(string[] args)
 	{
-		string scene = args.Length > 0 ? args[0] : "Splash";
-		string[] size = (args.Length > 1 ? args[1] : "800x480").Split('x');
-		Start(scene, int.Parse(size[0]), int.Parse(size[1]));
+		string[] plain = Array.FindAll(args, a => !a.Contains('='));
+		string scene = plain.Length > 0 ? plain[0] : "Splash";
+		string[] size = (plain.Length > 1 ? plain[1] : "800x480").Split('x');
+		Start(scene, int.Parse(size[0]), int.Parse(size[1]), () => Saved(Array.FindAll(args, a => a.Contains('='))));
 		string line;
 		while ((line = Console.ReadLine()) != null)
 			if (line.Trim().Length > 0) Do(line);
 		return 0;
+	}
+
+	/// <summary>Values saved by an earlier session of the game: an int, a float or a string by the value's form.</summary>
+	static void Saved(string[] values)
+	{
+		foreach (string pair in values)
+		{
+			string key = pair.Substring(0, pair.IndexOf('=')), value = pair.Substring(pair.IndexOf('=') + 1);
+			int i;
+			float f;
+			if (int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out i)) PlayerPrefs.SetInt(key, i);
+			else if (float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out f)) PlayerPrefs.SetFloat(key, f);
+			else PlayerPrefs.SetString(key, value);
+		}
 	}
 
 	/// <summary>A fresh world on a screen of that size; setup runs before the scene loads; then the first frame.</summary>
@@ -88,11 +103,17 @@ public static class Host
 			case "set":
 				Set(target, w[2], w[3]);
 				break;
+			case "get":
+				object value = Component(target, w[2].Split('.')[0]);
+				foreach (string member in w[2].Split('.')[1..])
+					if (value != null) value = Read(value, member);
+				if (value != null) Console.WriteLine(Format(value));
+				break;
 			case "show":
 				Show();
 				break;
 			default:
-				Console.WriteLine("commands: tap NAME, tap X Y, key NAME, wait SECONDS, enter NAME, exit NAME, hit NAME, move NAME X Y Z, set NAME COMPONENT.MEMBER VALUE, break NAME, show");
+				Console.WriteLine("commands: tap NAME, tap X Y, key NAME, wait SECONDS, enter NAME, exit NAME, hit NAME, move NAME X Y Z, set NAME COMPONENT.MEMBER VALUE, get NAME COMPONENT.MEMBER, break NAME, show");
 				break;
 		}
 	}
@@ -103,10 +124,8 @@ public static class Host
 	static void Set(GameObject target, string member, string value)
 	{
 		string[] parts = member.Split('.');
-		Component c = null;
-		foreach (Component each in target.GetComponents<Component>())
-			if (each.GetType().Name == parts[0]) c = each;
-		if (c == null) { Console.WriteLine(target.name + " has no " + parts[0]); return; }
+		Component c = Component(target, parts[0]);
+		if (c == null) return;
 		FieldInfo f = c.GetType().GetField(parts[1]);
 		PropertyInfo p = f == null ? c.GetType().GetProperty(parts[1]) : null;
 		Type type = f != null ? f.FieldType : p.PropertyType;
@@ -116,22 +135,59 @@ public static class Host
 			string[] xyz = value.Split(',');
 			v = new Vector3(Number(xyz[0]), Number(xyz[1]), Number(xyz[2]));
 		}
+		else if (type.IsEnum) v = Enum.Parse(type, value, true);
 		else v = Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
 		if (f != null) f.SetValue(c, v);
 		else p.SetValue(c, v);
 	}
 
-	/// <summary>Every enabled GUI element: textures by name with their screen rectangle, texts with their text.</summary>
+	static Component Component(GameObject target, string type)
+	{
+		Component c = null;
+		foreach (Component each in target.GetComponents<Component>())
+			if (each.GetType().Name == type) c = each;
+		if (c == null) Console.WriteLine(target.name + " has no " + type);
+		return c;
+	}
+
+	static object Read(object owner, string member)
+	{
+		FieldInfo f = owner.GetType().GetField(member);
+		PropertyInfo p = f == null ? owner.GetType().GetProperty(member) : null;
+		object value = f != null ? f.GetValue(owner) : p != null ? p.GetValue(owner) : null;
+		if (f == null && p == null) Console.WriteLine(owner.GetType().Name + " has no " + member);
+		else if (value == null) Console.WriteLine("null");
+		return value;
+	}
+
+	/// <summary>A value as set writes one: numbers of vectors, rotations and colours joined by commas.</summary>
+	static string Format(object value)
+	{
+		if (value is float n) return n.ToString("0.###", CultureInfo.InvariantCulture);
+		FieldInfo[] fields = value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public);
+		if (value.GetType().IsValueType && fields.Length > 0 && Array.TrueForAll(fields, f => f.FieldType == typeof(float)))
+			return string.Join(",", Array.ConvertAll(fields, f => Format(f.GetValue(value))));
+		return Convert.ToString(value, CultureInfo.InvariantCulture);
+	}
+
+	/// <summary>Every enabled GUI element: textures by name with their screen rectangle and colour, texts with their
+	/// text, place on screen, colour and font; every enabled camera with its pose and field of view.</summary>
 	static void Show()
 	{
-		Console.WriteLine("-- " + Application.loadedLevelName + " at " + Time.time.ToString("0.00") + " s");
+		Console.WriteLine("-- " + Application.loadedLevelName + " at " + Time.time.ToString("0.00") + " s, quality " + QualitySettings.GetQualityLevel() + ", listener volume " + Format(AudioListener.volume));
 		foreach (GameObject go in Engine.Objects)
 		{
 			if (!go.active) continue;
 			foreach (GUITexture t in go.GetComponents<GUITexture>())
-				if (t.enabled) Console.WriteLine("texture " + go.name + " " + t.screenRect);
+				if (t.enabled) Console.WriteLine("texture " + go.name + " " + t.screenRect + " [colour " + Format(t.color) + "]");
 			foreach (GUIText t in go.GetComponents<GUIText>())
-				if (t.enabled) Console.WriteLine("text " + go.name + ": " + t.text.Replace("\n", "\\n"));
+			{
+				Vector3 p = go.transform.position;
+				Vector2 at = new Vector2(p.x * Screen.width + t.pixelOffset.x, p.y * Screen.height + t.pixelOffset.y);
+				if (t.enabled) Console.WriteLine("text " + go.name + ": " + t.text.Replace("\n", "\\n") + " [at " + Format(at) + "; colour " + Format(t.material.color) + (t.font != null ? "; font " + t.font.name : "") + "]");
+			}
+			foreach (Camera c in go.GetComponents<Camera>())
+				if (c.enabled) Console.WriteLine("camera " + go.name + " [at " + Format(go.transform.position) + "; rotation " + Format(go.transform.eulerAngles) + "; fov " + Format(c.fov) + "]");
 		}
 	}
 }

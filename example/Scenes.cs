@@ -124,7 +124,7 @@ public static class Scenes
 		splash.Notice = Anim(Tex("Notice", 256, 64), ("notice_out", 1f));
 		splash.Notice2 = Anim(Tex("Notice2", 256, 64), ("notice_out", 1f));
 		GameObject music = Obj("SplashMusic");
-		Sound(music, "splash_music", 8f);
+		Sound(music, "splash_music", 8f).playOnAwake = true;
 		music.AddComponent<SplashMusic>();
 	}
 

@@ -136,6 +136,7 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
+		public bool playOnAwake;
 		float offset;
 		double startedAt;
 		bool playing;
@@ -147,6 +148,8 @@ namespace UnityEngine
 		}
 
 		public bool isPlaying { get { return playing && (loop || clip == null || time < clip.length); } }
+
+		void Awake() { if (playOnAwake) Play(); }
 
 		public void Play() { Play(0); }
 		public void Play(ulong delay)
