@@ -12,6 +12,9 @@ public static class Scenes
 
 	public static void Register()
 	{
+		// The game's physics settings: layer 11, where hit cones and passed overrun groups go, meets neither the car nor its chassis.
+		Physics.IgnoreLayerCollision(11, LayerMask.NameToLayer("Default"), true);
+		Physics.IgnoreLayerCollision(11, LayerMask.NameToLayer("chassie"), true);
 		Engine.RegisterLevel("Splash", Splash);
 		Engine.RegisterLevel("loader_aml", () => Loader(true));
 		Engine.RegisterLevel("loader", () => Loader(false));

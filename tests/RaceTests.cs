@@ -276,7 +276,7 @@ public class RaceTests
 	public void J18_Cones_count_push_up_and_end_by_their_termination_mode()
 	{
 		Race(1);
-		Game.Do("wait 4.5", "hit Cone1");
+		Game.Do("wait 4.5", "hit Cone1", "hit Cone1");
 		Assert.Equal(1, Level.ConesHitted);
 		Assert.Equal(2.5f, Game.Obj("Cone1").rigidbody.velocity.y);
 		Assert.Equal(11, Game.Obj("Cone1").layer);
@@ -353,7 +353,7 @@ public class RaceTests
 	{
 		Race(1, 2);
 		Assert.Equal(2, Level.OverrunTotal);
-		Game.Do("wait 4.5", "enter Toilet1");
+		Game.Do("wait 4.5", "enter Toilet1", "enter Toilet1");
 		Assert.Equal(1, Level.Overrun);
 		Assert.Equal("1 2", Game.Text("OverrunValue"));
 		Assert.Equal(0f, Game.Obj("Toilet1Piece1").rigidbody.velocity.y);

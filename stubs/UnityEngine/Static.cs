@@ -1,5 +1,5 @@
 // Stand-in for the game engine's static services (Time, Input, PlayerPrefs, Application, Screen,
-// Debug, Random, QualitySettings, LayerMask): the members the scripts call; the host sets input.
+// Debug, Random, QualitySettings, LayerMask, Physics): the members the scripts call; the host sets input.
 using System;
 using System.Collections.Generic;
 
@@ -114,5 +114,19 @@ namespace UnityEngine
 	{
 		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "chassie" };
 		public static int NameToLayer(string layerName) { return Array.IndexOf(names, layerName); }
+	}
+
+	/// <summary>The game's physics settings: which layers are kept apart. No physics is simulated.</summary>
+	public static class Physics
+	{
+		static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
+
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
+		{
+			if (ignore) ignored.UnionWith(new[] { (layer1, layer2), (layer2, layer1) });
+			else ignored.ExceptWith(new[] { (layer1, layer2), (layer2, layer1) });
+		}
+
+		public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return ignored.Contains((layer1, layer2)); }
 	}
 }
