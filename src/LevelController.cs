@@ -345,7 +345,7 @@ public class LevelController : MonoBehaviour
 			timeLeftRounded = Mathf.FloorToInt(timeLeft);
 			timeLeftSeconds = timeLeftRounded % 60;
 			timeLeftMinutes = timeLeftRounded / 60;
-			timeLeftMilliseconds =  ((float)timeLeft - Mathf.FloorToInt(timeLeft))*1000;
+			timeLeftMilliseconds =  Mathf.FloorToInt(((float)timeLeft - Mathf.FloorToInt(timeLeft))*1000);
 			
 			TimeField.text = string.Format("{0:00}:{1:00}:{2:000}", timeLeftMinutes, timeLeftSeconds, timeLeftMilliseconds);
 			

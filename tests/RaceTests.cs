@@ -53,6 +53,9 @@ public class RaceTests
 		Color late = Game.Obj("TimeField").guiText.material.color;
 		Assert.Equal(1f, late.r);
 		Assert.Equal(0.245f, late.b, 3);
+		// Restarted after the time ran out, a fraction just under a second shows as 999 milliseconds.
+		Game.Do("wait 5.45", "tap failedMenu.ButtonRestart", "wait 7");
+		Assert.Equal("00:16:999", Game.Text("TimeField"));
 	}
 
 	[Fact]
