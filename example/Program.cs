@@ -104,8 +104,9 @@ public static class Host
 				Set(target, w[2], w[3]);
 				break;
 			case "get":
-				object value = Component(target, w[2].Split('.')[0]);
-				foreach (string member in w[2].Split('.')[1..])
+				string[] path = w[2].Split('.');
+				object value = Component(target, path[0]);
+				foreach (string member in path[1..])
 					if (value != null) value = Read(value, member);
 				if (value != null) Console.WriteLine(Format(value));
 				break;
@@ -182,9 +183,10 @@ public static class Host
 				if (t.enabled) Console.WriteLine("texture " + go.name + " " + t.screenRect + " [colour " + Format(t.color) + "]");
 			foreach (GUIText t in go.GetComponents<GUIText>())
 			{
+				if (!t.enabled) continue;
 				Vector3 p = go.transform.position;
 				Vector2 at = new Vector2(p.x * Screen.width + t.pixelOffset.x, p.y * Screen.height + t.pixelOffset.y);
-				if (t.enabled) Console.WriteLine("text " + go.name + ": " + t.text.Replace("\n", "\\n") + " [at " + Format(at) + "; colour " + Format(t.material.color) + (t.font != null ? "; font " + t.font.name : "") + "]");
+				Console.WriteLine("text " + go.name + ": " + t.text.Replace("\n", "\\n") + " [at " + Format(at) + "; colour " + Format(t.material.color) + (t.font != null ? "; font " + t.font.name : "") + "]");
 			}
 			foreach (Camera c in go.GetComponents<Camera>())
 				if (c.enabled) Console.WriteLine("camera " + go.name + " [at " + Format(go.transform.position) + "; rotation " + Format(go.transform.eulerAngles) + "; fov " + Format(c.fov) + "]");
