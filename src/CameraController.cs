@@ -85,7 +85,7 @@ public class CameraController : MonoBehaviour
 		camera.fov = camSettings[c].baseCamFov;
 		drivetrain = (Drivetrain)PlayerCar.GetComponent(typeof(Drivetrain));
 		
-		if (!Switchable)
+		if (!Switchable && switchButton != null)
 			switchButton.enabled = false;
 			
 		if (PlayerPrefs.HasKey("StartAsJunkmode"))

@@ -31,6 +31,16 @@ public class CarTests
 		Assert.Equal(1.5f, cam.position.y, 1);
 		Game.Do("key C", "wait 2");
 		Assert.Equal(2, Game.Count("CamMode:1/3"));
+
+		// Neither switchable nor given a switch button, a camera still starts in the saved mode.
+		PlayerPrefs.SetInt("StartAsJunkmode", 1);
+		GameObject plain = new GameObject("Plain Camera");
+		plain.AddComponent<Camera>();
+		CameraController still = plain.AddComponent<CameraController>();
+		still.PlayerCar = Car.transform;
+		still.camSettings = cam.GetComponent<CameraController>().camSettings;
+		Game.Do("wait 0.1");
+		Assert.Equal(1, Game.Count("CamMode:3/3"));
 	}
 
 	[Fact]
