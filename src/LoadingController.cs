@@ -76,9 +76,9 @@ public class LoadingController: MonoBehaviour {
 		origRect = new Rect(barRef.pixelInset.x+(barRef.pixelInset.width*0.5f)-(visuals.MaxExpansionInPx*0.5f),barRef.pixelInset.y+visuals.BarWidthInsetInPx,1,bar.texture.height);
 		bar.pixelInset = origRect;
 
-		// Only the upper-right quarter of the ad counts as clickable, since GUI y grows upwards
-		// from the bottom.
-		clickRect = new Rect(hAd.pixelInset.x+hAd.pixelInset.width*0.5f,hAd.pixelInset.y,hAd.pixelInset.width*0.5f,hAd.pixelInset.height*0.5f);
+		// Only the upper-right quarter of the ad counts as clickable; GUI y grows upwards from the
+		// bottom, so it starts half the ad's height above its bottom edge.
+		clickRect = new Rect(hAd.pixelInset.x+hAd.pixelInset.width*0.5f,hAd.pixelInset.y+hAd.pixelInset.height*0.5f,hAd.pixelInset.width*0.5f,hAd.pixelInset.height*0.5f);
 
 		int tipInt = Random.Range(0,LevelProps.LoadingTips.Length);
 		visuals.tip.enabled = true;

@@ -38,11 +38,11 @@ public class MenuTests
 		Assert.StartsWith("ad_", Game.Tex("houseAd").texture.name);
 		Assert.Contains(Array.Find(LevelProps.LoadingTips, t => t.hint == Game.Text("visuals.tip")), LevelProps.LoadingTips);
 		Assert.Equal(2, QualitySettings.GetQualityLevel());
-		Game.Do("tap 450 380");
+		Game.Do("tap 450 440");
 		Assert.Equal(0, Game.Count("[url]"));
 		Game.Do("wait 0.6", "move lpo 0.5 0 0", "wait 0.1");
 		Assert.Equal(238.5f, Game.Tex("status_bar").pixelInset.width);
-		Game.Do("tap 450 380", "tap 450 380");
+		Game.Do("tap 450 440", "tap 450 440");
 		Assert.Equal(1, Game.Count("[url] https://play.google.com"));
 		Game.Do("wait 3.5");
 		Assert.Equal("SelectMenu", Game.Scene);
