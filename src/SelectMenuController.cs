@@ -568,7 +568,7 @@ public class SelectMenuController : MonoBehaviour
 			propertyOut.OutConditionCaption.text = "Junk Conditions";
 
 			//Bronze Zeit ausgeben
-			if(LevelProps.Stats[activeLevel].TimeBasicBronze>0){
+			if(LevelProps.Stats[activeLevel].TimeJunkBronze>0){
 				TimeSpan time = TimeSpan.FromSeconds(LevelProps.Stats[activeLevel].TimeJunkBronze);
 				propertyOut.OutTimeBronze.text = String.Format("{0:00}:{1:00}:{2:000}",time.Minutes,time.Seconds,time.Milliseconds);
 			}else{
@@ -576,7 +576,7 @@ public class SelectMenuController : MonoBehaviour
 			}
 			
 			//Silber Zeit ausgeben
-			if(LevelProps.Stats[activeLevel].TimeBasicSilver>0){
+			if(LevelProps.Stats[activeLevel].TimeJunkSilver>0){
 				TimeSpan time = TimeSpan.FromSeconds(LevelProps.Stats[activeLevel].TimeJunkSilver);
 				propertyOut.OutTimeSilver.text = String.Format("{0:00}:{1:00}:{2:000}",time.Minutes,time.Seconds,time.Milliseconds);
 			}else{
@@ -584,7 +584,7 @@ public class SelectMenuController : MonoBehaviour
 			}
 			
 			//Gold Zeit ausgeben
-			if(LevelProps.Stats[activeLevel].TimeBasicGold>0){
+			if(LevelProps.Stats[activeLevel].TimeJunkGold>0){
 				TimeSpan time = TimeSpan.FromSeconds(LevelProps.Stats[activeLevel].TimeJunkGold);
 				propertyOut.OutTimeGold.text = String.Format("{0:00}:{1:00}:{2:000}",time.Minutes,time.Seconds,time.Milliseconds);
 			}else{
@@ -602,7 +602,7 @@ public class SelectMenuController : MonoBehaviour
 			propertyOut.OutConditionCaption.text = "Overrun Conditions";
 
 			//Bronze Zeit ausgeben
-			if(LevelProps.Stats[activeLevel].TimeBasicBronze>0){
+			if(LevelProps.Stats[activeLevel].TimeOverrunBronze>0){
 				TimeSpan time = TimeSpan.FromSeconds(LevelProps.Stats[activeLevel].TimeOverrunBronze);
 				propertyOut.OutTimeBronze.text = String.Format("{0:00}:{1:00}:{2:000}",time.Minutes,time.Seconds,time.Milliseconds);
 			}else{
@@ -610,7 +610,7 @@ public class SelectMenuController : MonoBehaviour
 			}
 			
 			//Silber Zeit ausgeben
-			if(LevelProps.Stats[activeLevel].TimeBasicSilver>0){
+			if(LevelProps.Stats[activeLevel].TimeOverrunSilver>0){
 				TimeSpan time = TimeSpan.FromSeconds(LevelProps.Stats[activeLevel].TimeOverrunSilver);
 				propertyOut.OutTimeSilver.text = String.Format("{0:00}:{1:00}:{2:000}",time.Minutes,time.Seconds,time.Milliseconds);
 			}else{
@@ -618,7 +618,7 @@ public class SelectMenuController : MonoBehaviour
 			}
 			
 			//Gold Zeit ausgeben
-			if(LevelProps.Stats[activeLevel].TimeBasicGold>0){
+			if(LevelProps.Stats[activeLevel].TimeOverrunGold>0){
 				TimeSpan time = TimeSpan.FromSeconds(LevelProps.Stats[activeLevel].TimeOverrunGold);
 				propertyOut.OutTimeGold.text = String.Format("{0:00}:{1:00}:{2:000}",time.Minutes,time.Seconds,time.Milliseconds);
 			}else{
