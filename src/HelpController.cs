@@ -243,11 +243,12 @@ public class HelpController : MonoBehaviour {
 		if(a){
 			HudHelp[1].enabled = true;
 			HudHelp[1].animation.Play("help_alpha_in");
-			// A step change during this wait does not cancel it, so the second overlay may still
-			// appear on another step.
 			yield return new WaitForSeconds(0.6f);
-			HudHelp[2].enabled = true;
-			HudHelp[2].animation.Play("help_alpha_in");
+			// Shown only if the player is still on step 3 after the wait.
+			if(stepCount == 3){
+				HudHelp[2].enabled = true;
+				HudHelp[2].animation.Play("help_alpha_in");
+			}
 		}else if(b){
 			HudHelp[4].enabled = true;
 			HudHelp[4].animation.Play("help_alpha_in");
