@@ -83,7 +83,7 @@ public class CameraController : MonoBehaviour
 		// Uses index 0 before the saved mode is read, so camSettings needs at least one entry
 		// here.
 		camera.fov = camSettings[c].baseCamFov;
-		drivetrain = (Drivetrain)PlayerCar.GetComponent(typeof(Drivetrain));
+		drivetrain = PlayerCar.GetComponent<Drivetrain>();
 		
 		if (!Switchable && switchButton != null)
 			switchButton.enabled = false;

@@ -345,7 +345,7 @@ public class LevelController : MonoBehaviour
 			timeLeftRounded = Mathf.FloorToInt(timeLeft);
 			timeLeftSeconds = timeLeftRounded % 60;
 			timeLeftMinutes = timeLeftRounded / 60;
-			timeLeftMilliseconds =  Mathf.FloorToInt(((float)timeLeft - Mathf.FloorToInt(timeLeft))*1000);
+			timeLeftMilliseconds =  Mathf.FloorToInt((timeLeft - Mathf.FloorToInt(timeLeft))*1000);
 			
 			TimeField.text = string.Format("{0:00}:{1:00}:{2:000}", timeLeftMinutes, timeLeftSeconds, timeLeftMilliseconds);
 			
@@ -724,7 +724,6 @@ public class LevelController : MonoBehaviour
 	private void SuccessGrade()
 	{
 		successTime = Time.time - timeActivated - StartDelay;
-		float overrunCounterMod = (float)OverrunTotal;
 		
 		if(!StartAsInversemode)
 		{
@@ -761,7 +760,7 @@ public class LevelController : MonoBehaviour
 				gradeValue = 3;
 				Debug.Log("Grade: Gold");
 			}
-			else if(successTime <= timeSilver && ConesHitted <= conesSilver && Overrun >= Mathf.CeilToInt(overrunCounterMod/2.0f))
+			else if(successTime <= timeSilver && ConesHitted <= conesSilver && Overrun >= Mathf.CeilToInt(OverrunTotal/2.0f))
 			{
 				gradeValue = 2;
 				Debug.Log("Grade: Silver");

@@ -33,7 +33,7 @@ public class OverrunController : MonoBehaviour {
 		}
 
 		// The whole group is removed 0.65 + TimeInSec seconds after the hit.
-		yield return new WaitForSeconds((float)TimeInSec);
+		yield return new WaitForSeconds(TimeInSec);
 		Destroy(GroupManager.gameObject);
 	}	
 	

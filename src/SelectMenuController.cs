@@ -367,9 +367,8 @@ public class SelectMenuController : MonoBehaviour
 
 		//Difficulty
 		propertyOut.OutDifficulty.text = LevelProps.Stats[activeLevel].difficulty.ToString();
-		// A difficulty of 0 gets grey. The named values that follow set their own colours, and if
-		// one of them is also 0, its colour wins because it is applied later.
-		if((int)LevelProps.Stats[activeLevel].difficulty==0){propertyOut.OutDifficulty.material.color = new Color(0.5f,0.5f,0.5f,1f);}
+		// Undemanding gets grey; every other difficulty sets its own colour.
+		if(LevelProps.Stats[activeLevel].difficulty == LevelInfo.Difficulty.Undemanding){propertyOut.OutDifficulty.material.color = new Color(0.5f,0.5f,0.5f,1f);}
 		if(LevelProps.Stats[activeLevel].difficulty == LevelInfo.Difficulty.Easy){propertyOut.OutDifficulty.material.color = new Color(0.6f,0.85f,0.3f,1f);}
 		if(LevelProps.Stats[activeLevel].difficulty == LevelInfo.Difficulty.Moderate){propertyOut.OutDifficulty.material.color = new Color(0.9f,0.9f,0.9f,1f);}
 		if(LevelProps.Stats[activeLevel].difficulty == LevelInfo.Difficulty.Challenging){propertyOut.OutDifficulty.material.color = new Color(0.95f,0.8f,0.05f,1f);}

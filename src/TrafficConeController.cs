@@ -29,7 +29,7 @@ public class TrafficConeController : MonoBehaviour {
 	
 	IEnumerator WaitForSleepByTime(){
 		// In Time modes the cone waits TimeInSec after the hit, then goes static or is removed.
-		yield return new WaitForSeconds((float)TimeInSec);
+		yield return new WaitForSeconds(TimeInSec);
 		// Disable Collider
 		Destroy(collider);
 		// Disable Physic
@@ -37,7 +37,7 @@ public class TrafficConeController : MonoBehaviour {
 	}
 	
 	IEnumerator WaitForTermination(){
-		yield return new WaitForSeconds((float)TimeInSec);
+		yield return new WaitForSeconds(TimeInSec);
 		Destroy(gameObject);
 	}
 	

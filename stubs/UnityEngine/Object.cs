@@ -124,7 +124,6 @@ namespace UnityEngine
 		public Transform transform { get { return gameObject.transform; } }
 
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponentInChildren<T>() where T : Component { return gameObject.GetComponentInChildren<T>(); }
 		public bool CompareTag(string t) { return gameObject.CompareTag(t); }
 
