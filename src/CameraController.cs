@@ -75,14 +75,14 @@ public class CameraController : MonoBehaviour
 	/// <summary>
 	/// Index into camSettings for the active view; must stay within 0..Length-1.
 	/// </summary>
-	private int c = 0;
+	private int camMode = 0;
 	private void Start()
 	{
 		myTransform = transform;
 		myStaticTransform = transform;
 		// Uses index 0 before the saved mode is read, so camSettings needs at least one entry
 		// here.
-		camera.fov = camSettings[c].baseCamFov;
+		camera.fov = camSettings[camMode].baseCamFov;
 		drivetrain = PlayerCar.GetComponent<Drivetrain>();
 		
 		if (!Switchable && switchButton != null)
@@ -94,15 +94,15 @@ public class CameraController : MonoBehaviour
 			{
 				// The towed-load mode opens on view index 2, so camSettings needs at least three
 				// entries when that preference is set.
-				c = 2;
+				camMode = 2;
 			}
 			else
 			{
-				c = 0;
+				camMode = 0;
 			}
 		}
 
-		Debug.Log("CamMode:"+(c+1)+"/"+camSettings.Length);
+		Debug.Log("CamMode:"+(camMode+1)+"/"+camSettings.Length);
 	}
 	
 	private void LateUpdate()
@@ -115,18 +115,18 @@ public class CameraController : MonoBehaviour
 				{
 					// Wraps back to 0 after the last view, e.g. with 3 views the index steps 0, 1,
 					// 2, 0.
-					c = ((++c) % camSettings.Length);
-					if (c < 0)
-						c += camSettings.Length;
+					camMode = ((++camMode) % camSettings.Length);
+					if (camMode < 0)
+						camMode += camSettings.Length;
 				}
 			}
 			
 			if (Input.GetKeyUp(KeyCode.C))
 			{
-				c = ((++c) % camSettings.Length);
-				if (c < 0)
-					c += camSettings.Length;
-				Debug.Log("CamMode:"+(c+1)+"/"+camSettings.Length);
+				camMode = ((++camMode) % camSettings.Length);
+				if (camMode < 0)
+					camMode += camSettings.Length;
+				Debug.Log("CamMode:"+(camMode+1)+"/"+camSettings.Length);
 			}
 		}
 		
@@ -137,9 +137,9 @@ public class CameraController : MonoBehaviour
 			
 			// Because the start value is always baseCamFov, this is base plus camChangeSpeed *
 			// velo / 2, capped at maxCamFov: with 60, 70, 5 and velo 2, FOV is 65.
-			camera.fov = Mathf.MoveTowards(camSettings[c].baseCamFov, camSettings[c].maxCamFov, camSettings[c].camChangeSpeed * speedfactor);
+			camera.fov = Mathf.MoveTowards(camSettings[camMode].baseCamFov, camSettings[camMode].maxCamFov, camSettings[camMode].camChangeSpeed * speedfactor);
 			// Calculate the current rotation angles 
-			wantedYawRotationAngle = camSettings[c].target.eulerAngles.y + camSettings[c].yawAngle;
+			wantedYawRotationAngle = camSettings[camMode].target.eulerAngles.y + camSettings[camMode].yawAngle;
 
 			// Reading the camera's own yaw each frame and lerping toward the target gives the
 			// damping without extra state.
@@ -147,29 +147,29 @@ public class CameraController : MonoBehaviour
 
 					
 			// Calculate the desired height
-			wantedHeight = camSettings[c].target.position.y + camSettings[c].height;
+			wantedHeight = camSettings[camMode].target.position.y + camSettings[camMode].height;
 			currentHeight = myTransform.position.y;
 			
 			
 			// Damp the rotation around the y-axis
-			currentYawRotationAngle = Mathf.LerpAngle (currentYawRotationAngle, wantedYawRotationAngle, camSettings[c].rotationDamping * Time.deltaTime);
+			currentYawRotationAngle = Mathf.LerpAngle (currentYawRotationAngle, wantedYawRotationAngle, camSettings[camMode].rotationDamping * Time.deltaTime);
 
 			// Damp the height
-			currentHeight = Mathf.Lerp (currentHeight, wantedHeight, camSettings[c].heightDamping * Time.deltaTime);
+			currentHeight = Mathf.Lerp (currentHeight, wantedHeight, camSettings[camMode].heightDamping * Time.deltaTime);
 			// Convert the angle into a rotation
 			Quaternion currentRotation = Quaternion.Euler(0, currentYawRotationAngle, 0);
 			
 			// Set the position of the camera at the distance meters behind the target		
-			myTransform.position = camSettings[c].target.position;
+			myTransform.position = camSettings[camMode].target.position;
 			// Only the damped yaw is used, so the camera swings behind the car gradually instead
 			// of snapping.
-			myTransform.position -= currentRotation * Vector3.forward * camSettings[c].distance;
+			myTransform.position -= currentRotation * Vector3.forward * camSettings[camMode].distance;
 
 			// Set the height of the camera
 			myTransform.position = new Vector3(myTransform.position.x, currentHeight, myTransform.position.z);
 	
 			// Always look at the target
-			myTransform.LookAt (new Vector3(camSettings[c].target.position.x,camSettings[c].target.position.y + camSettings[c].height +camSettings[c].pitchAngle,camSettings[c].target.position.z));
+			myTransform.LookAt (new Vector3(camSettings[camMode].target.position.x,camSettings[camMode].target.position.y + camSettings[camMode].height +camSettings[camMode].pitchAngle,camSettings[camMode].target.position.z));
 		}
 	}
 }

@@ -236,11 +236,11 @@ public class HelpController : MonoBehaviour {
 	#region COROUTINE
 	
 	/// <summary>
-	/// a shows overlays 1 then 2, b shows 4, neither shows 3 then 5; each needs an Animation with a
-	/// "help_alpha_in" clip.
+	/// stepThree shows overlays 1 then 2, stepFour shows 4, neither shows 3 then 5; each needs an
+	/// Animation with a "help_alpha_in" clip.
 	/// </summary>
-	public IEnumerator CycleHudHelp (bool a, bool b) {
-		if(a){
+	public IEnumerator CycleHudHelp (bool stepThree, bool stepFour) {
+		if(stepThree){
 			HudHelp[1].enabled = true;
 			HudHelp[1].animation.Play("help_alpha_in");
 			yield return new WaitForSeconds(0.6f);
@@ -249,7 +249,7 @@ public class HelpController : MonoBehaviour {
 				HudHelp[2].enabled = true;
 				HudHelp[2].animation.Play("help_alpha_in");
 			}
-		}else if(b){
+		}else if(stepFour){
 			HudHelp[4].enabled = true;
 			HudHelp[4].animation.Play("help_alpha_in");
 		}else{

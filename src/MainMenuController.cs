@@ -114,24 +114,24 @@ public class MainMenuController : MonoBehaviour {
 		HideBaseGUI(false);
 
 		// write version label
-		string l = string.Empty;
+		string suffix = string.Empty;
 		// Suffix marks which store build this is in the version label.
 		switch (useBackLink){
 			case BackLink.GooglePlay:
-				l = "G";
+				suffix = "G";
 				break;
 			case BackLink.SlideMe:
-				l = "S";
+				suffix = "S";
 				break;
 			case BackLink.QuasavioWebsite:
-				l = "HL";
+				suffix = "HL";
 				break;
 			default:
-				l = "HL";
+				suffix = "HL";
 				break;
 		}
 		// Needs a scene object named "version" with a GUIText, or this line throws.
-		GameObject.Find("version").guiText.text = "v. "+version+l;
+		GameObject.Find("version").guiText.text = "v. "+version+suffix;
 
 		// Refresh all initial menu states.
 		soundFxState = PlayerPrefs.GetInt("settings_sound_effects");
