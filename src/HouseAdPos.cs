@@ -7,9 +7,8 @@ public class HouseAdPos :  MonoBehaviour {
 	public	Texture2D TexHD;
 
 	void Start () {
-		bool 		isHD = LevelProps.IsHD;
 		GUITexture	GUItex = guiTexture;
-		GUItex.texture = isHD ? TexHD:TexLD;
+		GUItex.texture = LevelProps.IsHD ? TexHD:TexLD;
 		Texture 	tex = GUItex.texture;
 		// Centres the ad horizontally and puts its top edge half a screen height above the
 		// texture's anchor.

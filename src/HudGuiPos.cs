@@ -85,8 +85,8 @@ public class HudGuiPos : MonoBehaviour {
 			// Subtracting the negative half size moves the caption from the texture's corner to
 			// its centre.
 			Caption.guiText.pixelOffset = new Vector2(
-				guiTexture.pixelInset.x + calcWidth * (-1), 
-				guiTexture.pixelInset.y + calcHeigth * (-1) - CaptionHeightFix
+				guiTexture.pixelInset.x - calcWidth, 
+				guiTexture.pixelInset.y - calcHeigth - CaptionHeightFix
 			);
 			
 		}

@@ -62,7 +62,7 @@ public class LoadingController: MonoBehaviour {
 		barRef.texture = visuals.BarOverlayLD;
 		// Overlay is centred horizontally and placed directly below the ad, shifted by
 		// BarRelativePos.
-		barRef.pixelInset = new Rect(-barRef.texture.width*0.5f+Screen.width*0.5f-visuals.BarRelativePos.x,hAd.pixelInset.y+-barRef.texture.height-visuals.BarRelativePos.y,barRef.texture.width,barRef.texture.height);
+		barRef.pixelInset = new Rect(-barRef.texture.width*0.5f+Screen.width*0.5f-visuals.BarRelativePos.x,hAd.pixelInset.y-barRef.texture.height-visuals.BarRelativePos.y,barRef.texture.width,barRef.texture.height);
 
 		bar = new GameObject ("status_bar").AddComponent<GUITexture>();
 		bar.transform.localScale = new Vector3(0,0,1);
