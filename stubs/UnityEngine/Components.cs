@@ -7,8 +7,8 @@ namespace UnityEngine
 {
 	public class Texture : Object
 	{
-		public virtual int width { get; set; }
-		public virtual int height { get; set; }
+		public int width { get; set; }
+		public int height { get; set; }
 	}
 
 	/// <summary>A blank texture of a size.</summary>
@@ -174,7 +174,6 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public Vector3 angularVelocity;
 		public float mass = 1f;
 		public float drag;
 		public float angularDrag = 0.05f;
@@ -195,7 +194,7 @@ namespace UnityEngine
 			}
 		}
 
-		public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
+		public void Sleep() { velocity = Vector3.zero; }
 	}
 
 	public class Collider : Component
